@@ -438,7 +438,7 @@ Convert.  Lat / Lng To UTM
         //    Kleine Hilfsfunktionen
         public static string formatDegree(double grad)
         {
-            return (grad.ToString("F6°", System.Globalization.CultureInfo.InvariantCulture));
+            return (grad.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "°");
         }
         public static string formatDegreeLong(double grad)
         {
