@@ -302,9 +302,9 @@ namespace Bradenex
         {
             usIMGMetaRaws rtn = new usIMGMetaRaws();
 
-            using (Stream source = File.Open(DateiName, FileMode.Open))
+            using (Stream source = File.Open(DateiName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                JpegBitmapDecoder decoder = new JpegBitmapDecoder(source, BitmapCreateOptions.None, BitmapCacheOption.Default);
+                JpegBitmapDecoder decoder = new JpegBitmapDecoder(source, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                 BitmapFrame frame = decoder.Frames[0];
                 BitmapMetadata bmd = frame.Metadata as BitmapMetadata;
                 source.Close();
@@ -466,14 +466,22 @@ namespace Bradenex
                 else
                     if (p.Len == 24)
                     {
-                        // Three rationals as degrees, minutes, seconds. Only the seconds are
-                        // divided by their denominator. Example: 48, 30, 1500/100 gives 48 + (30 +
-                        // 15/60)/60 = 48.50417.
+                        // Three rationals as degrees, minutes, seconds, each divided by its
+                        // denominator unless that is zero. Example: 48/1, 3000/100, 1500/100 gives
+                        // 48 + (30 + 15/60)/60 = 48.50417.
                         double c = System.BitConverter.ToInt32(p.Value, 0);
+                        double cn = System.BitConverter.ToInt32(p.Value, 4);
                         double d = System.BitConverter.ToInt32(p.Value, 8);
+                        double dn = System.BitConverter.ToInt32(p.Value, 12);
                         double e = System.BitConverter.ToInt32(p.Value, 16);
                         double f = System.BitConverter.ToInt32(p.Value, 20);
-                        rtn = c + (d + (e / f) / 60) / 60;
+                        if (cn != 0)
+                            c = c / cn;
+                        if (dn != 0)
+                            d = d / dn;
+                        if (f != 0)
+                            e = e / f;
+                        rtn = c + (d + e / 60) / 60;
                     }
             }
             catch
