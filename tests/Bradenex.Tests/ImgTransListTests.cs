@@ -32,8 +32,8 @@ namespace Bradenex.Tests
             liste.readLongLatFromFiles();
             Directory.Delete(ordner, true);
 
-            // Expected values as exiftool shows the images' tags: 48 8 13.7544 N, 11 34 34.0464 E,
-            // 22 57 6.8976 S, 43 12 37.7532 W.
+            // Expected values as the images' tags give them (see JpgTagsTests): 48 8 13.7544 N,
+            // 11 34 34.0464 E, 22 57 6.8976 S, 43 12 37.7532 W.
             string[] erwartet =
             {
                 Bild("gps_nord_ost.jpg") + ", 48° 08' 13.75\" N, 11° 34' 34.05\" E",

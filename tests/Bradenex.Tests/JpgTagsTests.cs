@@ -13,9 +13,9 @@ namespace Bradenex.Tests
             return ImgTransListTests.Bild(name);
         }
 
-        // Expected values from exiftool: 48 8 13.7544 N, 11 34 34.0464 E, altitude 519.5, image
-        // direction 123.4; 22 57 6.8976 S, 43 12 37.7532 W, stored as 2200/100 5700/100 4311/625 and
-        // 4300/100 1262922/100000 0/0.
+        // Expected values as written with exiftool: 48 8 13.7544 N, 11 34 34.0464 E, altitude 519.5,
+        // image direction 123.4; 22 57 6.8976 S, 43 12 37.7532 W, the last two then stored as
+        // 2200/100 5700/100 4311/625 and 4300/100 1262922/100000 0/0.
         [Fact]
         public void liest_GPS_Werte_beider_Halbkugeln()
         {
