@@ -241,7 +241,7 @@ namespace Bradenex
         /// Walks a metadata tree depth-first. Each entry is stored under its full query path: the
         /// parent path plus the child key.
         /// </summary>
-        public void udo1(usIMGMetaRaws inS, BitmapMetadata bm, string pNam)
+        public void addMetadataRaws(usIMGMetaRaws raws, BitmapMetadata bm, string pNam)
         {
             foreach (string x in bm)
             {
@@ -283,12 +283,12 @@ namespace Bradenex
                     ss = "null";
                 }
 
-                inS.Add(new usIMGMetaRaw(s, y));
+                raws.Add(new usIMGMetaRaw(s, y));
                 // Nested metadata blocks are descended into after the block itself has been added.
                 BitmapMetadata subBMD = y as BitmapMetadata;
                 if (subBMD != null)
                 {
-                    udo1(inS, subBMD, s);
+                    addMetadataRaws(raws, subBMD, s);
                 }
             }
         }
@@ -298,7 +298,7 @@ namespace Bradenex
         /// Opens the file separately from the Bitmap and lists raw metadata of the first frame
         /// only.
         /// </summary>
-        public string[] getTestTest()
+        public string[] getMetadataFromImage()
         {
             usIMGMetaRaws rtn = new usIMGMetaRaws();
 
@@ -309,7 +309,7 @@ namespace Bradenex
                 BitmapMetadata bmd = frame.Metadata as BitmapMetadata;
                 source.Close();
 
-                udo1(rtn, bmd, "");
+                addMetadataRaws(rtn, bmd, "");
 
                 return rtn.ToArray();
             }
