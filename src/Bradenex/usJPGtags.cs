@@ -259,30 +259,6 @@ namespace Bradenex
                     y = null;
                 }
 
-                string ss = "";
-                if (y != null)
-                {
-                    if (y is string[])
-                    {
-                        string[] a = (string[])y;
-                        foreach (string a1 in a)
-                        {
-                            ss = ss + " " + a1;
-                        }
-                    }
-                    else
-                    {
-                        if (!(y is UInt64))
-                        {
-                            ss = y.ToString();
-                        }
-                    }
-                }
-                else
-                {
-                    ss = "null";
-                }
-
                 raws.Add(new usIMGMetaRaw(s, y));
                 // Nested metadata blocks are descended into after the block itself has been added.
                 BitmapMetadata subBMD = y as BitmapMetadata;
@@ -381,13 +357,7 @@ namespace Bradenex
             catch
             { }
 
-            string[] strng = new string[rtn.Count()];
-            for (int i = 0; i < rtn.Count(); i++)
-            {
-                strng[i] = rtn[i];
-            }
-
-            return strng;
+            return rtn.ToArray();
         }
 
         private int fromByteList(byte[] b, int i)
