@@ -51,7 +51,7 @@ Convert.  Lat / Lng To UTM
         double fAb=0; // flattening of ellipsoid
         double eccSquared=0; // eccentricity squared 
 
-        bool status = false;
+        bool keineEllipsoidDaten = false;
 
         valrerelErrList err;
         
@@ -205,7 +205,7 @@ Convert.  Lat / Lng To UTM
                  eccSquared = 0.00669438;
                     break;
                 default:
-                    status = true;
+                    keineEllipsoidDaten = true;
                     break;
             }
         }
@@ -236,7 +236,7 @@ Convert.  Lat / Lng To UTM
         #region public methoden
         public UTM convertLatLngToUtm(double latitude, double longitude)
         {
-            if (this.status)
+            if (this.keineEllipsoidDaten)
                 throw new Exception("Keine Ellipsoiden Daten zu dem geodätischen Datum bekannt!");
             int ZoneNumber;
 
@@ -369,7 +369,7 @@ Convert.  Lat / Lng To UTM
         public GK convertLatLngToGK(double latitude, double longitude)
         {
            
-            if (this.status)
+            if (this.keineEllipsoidDaten)
                 throw new Exception("Keine Ellipsoiden Daten zu dem geodätischen Datum bekannt!");
             if (latitude < 46 || latitude > 56 || longitude < 5 || longitude > 16)
             {
