@@ -224,14 +224,13 @@ Convert.  Lat / Lng To UTM
             // Typische Verwendung:   dLat = valrerelMap.DegMinSek2Deg(49,24,13.07);
             return (sek / 60 + min) / 60 + grad;
         }
-        public static void Deg2DegMinSek(double Grad, out int grad, out int min, out double sek)
+        public static void Deg2DegMinSek(double dezimalGrad, out int grad, out int min, out double sek)
         {
             // Typische Verwendung:   int Grad, min: double sek;
-            // Deg2DirSek(49.23695, out Grad, out min, out sek);
-            double inputVal = Grad;
-            grad = (int)inputVal;  //zum abschneiden
-            min = (int)((inputVal - grad) * 60);
-            sek = (((inputVal - grad) * 60.0 - min) * 60.0);
+            // Deg2DegMinSek(49.23695, out Grad, out min, out sek);
+            grad = (int)dezimalGrad;  //zum abschneiden
+            min = (int)((dezimalGrad - grad) * 60);
+            sek = (((dezimalGrad - grad) * 60.0 - min) * 60.0);
         }
         #region public methoden
         public UTM convertLatLngToUtm(double latitude, double longitude)
@@ -240,7 +239,6 @@ Convert.  Lat / Lng To UTM
                 throw new Exception("Keine Ellipsoiden Daten zu dem geodätischen Datum bekannt!");
             int ZoneNumber;
 
-            double lngg = longitude;
             double k0 = 0.9996;
             double epPos = eccSquared / (1 - eccSquared);  // second eccentricity squared 
            double latitudeRad= Deg2Rad(latitude);
@@ -252,27 +250,27 @@ Convert.  Lat / Lng To UTM
             // calculator as 180 * PI / 180 and get PI.  For our lattitude, 
             // longitude conversion, we needed to express lattitude and longitude 
             // in radians. 
-            double longitudeRad = Deg2Rad(lngg);
+            double longitudeRad = Deg2Rad(longitude);
 
-            if (lngg >= 8 && lngg <= 13 && latitude > 54.5 && latitude < 58)
+            if (longitude >= 8 && longitude <= 13 && latitude > 54.5 && latitude < 58)
             {
                 ZoneNumber = 32;
             }
-            else if (latitude >= 56.0 && latitude < 64.0 && lngg >= 3.0 && lngg < 12.0)
+            else if (latitude >= 56.0 && latitude < 64.0 && longitude >= 3.0 && longitude < 12.0)
             {
                 ZoneNumber = 32;
             }
             else
             {
-                ZoneNumber = (int)((lngg + 180) / 6) + 1;
+                ZoneNumber = (int)((longitude + 180) / 6) + 1;
 
                 if (latitude >= 72.0 && latitude < 84.0)
                 {
                     // Special zone for Svalbard
-                    if (lngg >= 0.0 && lngg < 9.0) ZoneNumber = 31;
-                    else if (lngg >= 9.0 && lngg < 21.0) ZoneNumber = 33;
-                    else if (lngg >= 21.0 && lngg < 33.0) ZoneNumber = 35;
-                    else if (lngg >= 33.0 && lngg < 42.0) ZoneNumber = 37;
+                    if (longitude >= 0.0 && longitude < 9.0) ZoneNumber = 31;
+                    else if (longitude >= 9.0 && longitude < 21.0) ZoneNumber = 33;
+                    else if (longitude >= 21.0 && longitude < 33.0) ZoneNumber = 35;
+                    else if (longitude >= 33.0 && longitude < 42.0) ZoneNumber = 37;
                 }
             }
 
@@ -319,17 +317,15 @@ Convert.  Lat / Lng To UTM
             double e1 = (1 - Math.Sqrt(1 - eccSquared)) / (1 + Math.Sqrt(1 - eccSquared));
             double x = UTMEasting - 500000;
             double y = UTMNorthing;
-            int zh = UTMZoneNumber;
-            string zl = UTMZoneLetter;
 
             // remove 500,000 meter offset for longitude 
 
-            if (string.Compare(zl, "N", StringComparison.Ordinal) < 0)
+            if (string.Compare(UTMZoneLetter, "N", StringComparison.Ordinal) < 0)
                 // remove 10,000,000 meter offset used for southern hemisphere 
                 y -= 10000000;
 
             // +3 puts origin in middle of zone
-            int longOrigin = (zh - 1) * 6 - 180 + 3;  //  Longitude in Deg
+            int longOrigin = (UTMZoneNumber - 1) * 6 - 180 + 3;  //  Longitude in Deg
 
 
             double eccPrimeSquared = (eccSquared) / (1 - eccSquared);
