@@ -374,7 +374,6 @@ Convert.  Lat / Lng To UTM
             }
             try
             {
-                double pi;
                 double r_pol, npol;
                 double am, bm, cm, dm;
                 double lbg;
@@ -387,15 +386,14 @@ Convert.  Lat / Lng To UTM
                 double beta;
                 double ra, cna, cna2, cna3, cna5, ta, ta2, ta4, sark, eta2;
 
-                pi = 3.141592653589793;
                 r_pol = a / (1.0 - fAb);
                 npol = (2.0 * fAb - fAb * fAb) / Math.Pow(1.0 - fAb, 2);
 
-                am = r_pol * pi / 180.0 * (1.0 - (3.0 * npol / 4.0) + (45.0 * npol * npol / 64.0) - (175.0 * Math.Pow(npol, 3) / 256.0) + (11025.0 * Math.Pow(npol, 4) / 16384.0));
+                am = r_pol * Math.PI / 180.0 * (1.0 - (3.0 * npol / 4.0) + (45.0 * npol * npol / 64.0) - (175.0 * Math.Pow(npol, 3) / 256.0) + (11025.0 * Math.Pow(npol, 4) / 16384.0));
                 bm = r_pol * ((-3.0 * npol / 8.0) + (15.0 * npol * npol / 32.0) - (525.0 * Math.Pow(npol, 3) / 1024.0) + (2205.0 * Math.Pow(npol, 4) / 4096.0));
                 cm = r_pol * ((15.0 * npol * npol / 256.0) - (105.0 * Math.Pow(npol, 3) / 1024.0) + (2205.0 * Math.Pow(npol, 4) / 16384.0));
                 dm = r_pol * ((-35.0 * Math.Pow(npol, 3) / 3072.0) + (315.0 * Math.Pow(npol, 4) / 12288.0));
-                lbg = latitude * pi / 180.0;
+                lbg = latitude * Math.PI / 180.0;
                 ta = Math.Tan(lbg); ta2 = ta * ta; ta4 = ta2 * ta2;
                 sark = Math.Cos(lbg);
                 beta = (2.0 * fAb - fAb * fAb) / ((1 - fAb) * (1.0 - fAb));
@@ -405,7 +403,7 @@ Convert.  Lat / Lng To UTM
                 xlat = am * latitude + bm * Math.Sin(2.0 * lbg) + cm * Math.Sin(4.0 * lbg) + dm * Math.Sin(6.0 * lbg);
                 nzone = (int)((longitude + 1.5) / 3);   //Meridianstreifen von Longitude bestimmen
                 lbm = nzone * 3;
-                l = ((longitude - lbm)) * pi / 180;
+                l = ((longitude - lbm)) * Math.PI / 180;
                 q = l * l;
                 qsin = q * q;
                 GK res = new GK();
