@@ -65,7 +65,7 @@ namespace Bradenex
                 }
             }
             else
-                err.addItem(10, arg, String.Format("Parameterdatei nicht gefunden!"));
+                err.addItem(10, arg, "Parameterdatei nicht gefunden!");
         }
 
         public string[] ToArray()

@@ -419,7 +419,7 @@ Convert.  Lat / Lng To UTM
             }
             catch(Exception ex)
             {
-                err.addItem(-1, "convertLatLngToGK", String.Format("Schwerer Fehler!"));
+                err.addItem(-1, "convertLatLngToGK", "Schwerer Fehler!");
                 err.addItem(9999, "convertLatLngToGK", ex.Message);
                 return null;
             }
