@@ -99,7 +99,7 @@ Convert.  Lat / Lng To UTM
             setEllipsoid(datumNameIn);
         }
         #endregion
-        #region public members
+        #region Ellipsoid
         private void setEllipsoid(valrerelEllipsoidType name)
         {
             switch (name)
@@ -428,7 +428,7 @@ Convert.  Lat / Lng To UTM
         }
 #endregion
 
-        #region ZERO
+        #region Hilfsfunktionen
         //    Kleine Hilfsfunktionen
         public static string formatDegree(double grad)
         {
